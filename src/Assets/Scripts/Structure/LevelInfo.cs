@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class LevelInfo : ScriptableObject
+{
+    public LevelBase[] LevelList;
+}
