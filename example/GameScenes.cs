@@ -19,10 +19,10 @@ public static class GameScenes
     static CarInfo carAsset;
     static InAppInfo inAppAsset;
 
-    // A fresh install: the assets, prefabs and every scene registered, nothing loaded yet.
-    public static void Register()
+    // The assets, prefabs and every scene registered, nothing loaded yet: a fresh install, or a relaunch with the saved prefs.
+    public static void Register(bool keepPrefs = false)
     {
-        UnityHost.Reset();
+        UnityHost.Reset(keepPrefs);
         worldAsset = Load<WorldInfo>("WorldInfo");
         levelAsset = Load<LevelInfo>("LevelInfo");
         carAsset = Load<CarInfo>("CarInfo");

@@ -15,6 +15,7 @@ namespace UnityEngine.Advertisements
     {
         public static bool available = true;
         public static ShowResult nextResult = ShowResult.Finished;
+        public static int shown;
 
         public static bool isInitialized { get; private set; }
 
@@ -29,6 +30,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId = null, ShowOptions options = null)
         {
             ShowResult result = IsReady(placementId) ? nextResult : ShowResult.Failed;
+            if (result != ShowResult.Failed) shown++;
             Debug.Log("Advertisement Show " + placementId + ": " + result);
             if (options != null && options.resultCallback != null) options.resultCallback(result);
         }

@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static List<Routine> routines = new List<Routine>();
         internal static List<Object> pendingDestroy = new List<Object>();
         internal static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        internal static string pendingScene;
+        internal static string pendingScene, scene;
         internal static AsyncOperation pendingOp;
         internal static bool building;
         internal static int frame;
@@ -150,10 +150,11 @@ namespace UnityEngine
             }
         }
 
-        internal static void LoadNow(string scene)
+        internal static void LoadNow(string name)
         {
             Action build;
-            if (!scenes.TryGetValue(scene, out build)) { Debug.Log("Scene '" + scene + "' couldn't be loaded: not registered"); return; }
+            if (!scenes.TryGetValue(name, out build)) { Debug.Log("Scene '" + name + "' couldn't be loaded: not registered"); return; }
+            scene = name;
             foreach (GameObject go in objects.Where(g => g.transform.parent is null && !g.kept).ToList()) DestroyNow(go);
             int first = objects.Count;
             building = true;

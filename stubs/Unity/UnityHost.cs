@@ -15,13 +15,16 @@ namespace UnityEngine
         public static NetworkReachability Reachability { set { Application.internetReachability = value; } }
         public static RuntimePlatform Platform { set { Application.platform = value; } }
 
-        // A fresh install: no objects, prefs, scenes, resources, timers or time.
-        public static void Reset()
+        public static string Scene { get { return Engine.scene; } }
+
+        // A fresh start: no objects, scenes, resources, timers or time; a fresh install unless the prefs are kept.
+        public static void Reset(bool keepPrefs = false)
         {
             foreach (GameObject go in Engine.objects) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
             Engine.objects.Clear(); Engine.timers.Clear(); Engine.routines.Clear(); Engine.pendingDestroy.Clear();
             Engine.scenes.Clear(); Engine.pendingScene = null; Engine.pendingOp = null;
-            Resources.assets.Clear(); PlayerPrefs.values.Clear(); Sounds.Clear();
+            Resources.assets.Clear(); Sounds.Clear();
+            if (!keepPrefs) PlayerPrefs.values.Clear();
             Input.touchList.Clear(); Input.keysDown.Clear();
             Time.time = Time.unscaledTime = 0f; Time.timeScale = 1f;
             Application.openedUrl = null; Application.platform = RuntimePlatform.Android;
