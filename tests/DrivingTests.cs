@@ -170,6 +170,10 @@ public class DrivingTests
         Assert.Equal(state, Game.State);
         Assert.True(Player.Shows(screen));
         Assert.False(Player.Shows("CanvasRevive"));
+        UnityHost.Key(KeyCode.Escape);
+        UnityHost.Step();
+        Assert.Equal(state, Game.State);
+        Assert.False(Player.Shows("PausePopup"));
     }
 
     [Fact]

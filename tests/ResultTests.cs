@@ -148,5 +148,9 @@ public class ResultTests
         Assert.False(Game.Prefs.GetBool("car4isLocked"));
         Game.Set(EKeys.KEY_SELECTED_WORLD, 1);
         Assert.Equal(0, levels.GetLevelInfo(5).StarAchievedCount);
+
+        levels.GetLevelInfo(5).IsLevelCompletedInTime = true;
+        levels.SetupLevelDefault();
+        Assert.False(levels.GetLevelInfo(5).IsLevelCompletedInTime);
     }
 }

@@ -570,6 +570,8 @@ public class GameController : MonoBehaviour {
             {
                 MenuClicked();
             }else
+            if(GameManager.Instance.GameState >= EGameState.GAME_STATE_CAMERA_ZOOM
+                && GameManager.Instance.GameState <= EGameState.GAME_STATE_STARTCOUNTER)
             {
                 PauseClicked();
             }

@@ -146,6 +146,7 @@ public class LevelBase
         StarTaken = false;
         TimeTakenToComplete = 0;
         LevelCompleted = false;
+        IsLevelCompletedInTime = false;
         StarAchievedCount = 0;
     }
     
