@@ -135,6 +135,7 @@ public class CarSelection : MonoBehaviour {
         {
             if(i == _index)
             {
+                vehicleList[i].DOKill();
                 vehicleList[i].DOScale(1.5f, 0.2f).SetEase(Ease.InOutSine);
                 vehicleList[i].DORotate(new Vector3(0, 360, 0), 5, RotateMode.LocalAxisAdd)
                 .SetLoops(-1).SetEase(Ease.Linear);

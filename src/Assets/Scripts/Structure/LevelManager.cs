@@ -126,7 +126,7 @@ public class LevelManager : MonoBehaviour
                 
                 NextWorldId = world;
                 WorldBase nextWorld = GetWorldInfo(NextWorldId);
-                if (nextWorld.IsAvailable) 
+                if (nextWorld.IsAvailable && NextWorldId != SelectedWorldId) 
                 {
                     if(nextWorld.IsLocked)
                     {
