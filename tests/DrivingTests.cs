@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Jobs 5-9: the level intro, driving, pickups and checkpoints, game over and revival.
+// The level intro, driving, pickups and checkpoints, game over and revival.
 public class DrivingTests
 {
     [Fact]

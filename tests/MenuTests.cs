@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-4: boot, loading screen, car selection, how to play.
+// Boot, loading screen, car selection, how to play.
 public class MenuTests
 {
     [Fact]

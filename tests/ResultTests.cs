@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 10, 11 and 16: level complete, what follows it, and the progress rules.
+// Level complete, what follows it, and the progress rules.
 public class ResultTests
 {
     [Fact]

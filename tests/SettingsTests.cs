@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-// Jobs 12-14 and 18: pause, tutorial, ads and sound settings.
+// Pause, tutorial, ads and sound settings.
 public class SettingsTests
 {
     [Fact]

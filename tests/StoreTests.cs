@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-// Jobs 15 and 17: in-app purchases and the services started at launch.
+// In-app purchases and the services started at launch.
 public class StoreTests
 {
     [Fact]
